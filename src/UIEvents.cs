@@ -23,8 +23,8 @@ namespace AutoMate.Triggers.UI {
     public class TriggerChangingEventArgs : EventArgs {
 
         /// <summary>
-        /// Always false when raised from RaiseTriggerChangingEvent, which runs only after
-        /// validation has passed.
+        /// True when raised from RaiseTriggerChangingEvent, which runs only after validation has
+        /// passed.
         /// </summary>
         public bool IsValidated { get; set; }
         public IBinder Binder { get; set; }

@@ -8,7 +8,7 @@ namespace AutoMate.Triggers.UI.WPF {
     /// View model for the pane header. Each setter raises PropertyChanged so the XAML bindings
     /// refresh.
     /// </summary>
-    internal class TriggerBinding {
+    internal class TriggerBinding : INotifyPropertyChanged {
 
         private string _Title;
         private string _Description;

@@ -112,7 +112,7 @@ namespace AutoMate.Triggers.UI.WPF {
         internal void RaiseTriggerChangingEvent(IBinder binder, TriggerUILibrary library) {
 
             //	Give the integrating app the chance to modify the binder before copying the binder into it.
-            var ca = new TriggerChangingEventArgs() { Binder = this.DataBinder, Library = library, IsValidated = false };
+            var ca = new TriggerChangingEventArgs() { Binder = this.DataBinder, Library = library, IsValidated = true };
             this.TriggerChanging(this, ca);
 
             //	Allow the app to modify the binder in the TriggerChanging event handler.
@@ -186,10 +186,10 @@ namespace AutoMate.Triggers.UI.WPF {
 
         #region Validate(control, validationPassed, errorMessage)...
         /// <summary>
-        /// Finds the nearest Expander above the control. If it is collapsed, the method expands it
-        /// and defers the failure display to a delayed rerun; otherwise it shows the failure at
-        /// once. Returns false whenever validation did not pass, including when the control is not
-        /// a UserControl.
+        /// Finds the nearest Expander above the control. If it is collapsed during a validation
+        /// pass, the method expands it and defers the failure display to a delayed rerun;
+        /// otherwise it opens the Expander and shows the failure at once. Returns false whenever
+        /// validation did not pass, including when the control is not a UserControl.
         /// </summary>
         public bool Validate(IValidatingControl control, bool validationPassed, string errorMessage) {
             if (validationPassed)
@@ -207,13 +207,15 @@ namespace AutoMate.Triggers.UI.WPF {
                 }
             }
 
-            // If this is called outside RaiseTriggerValidatingEvent, mCurrentValidateArgs is null
-            // and the timer raises the event with null args.
-            if (foundParent != null && !foundParent.IsExpanded) {
+            // Outside RaiseTriggerValidatingEvent, mCurrentValidateArgs is null and there is no
+            // pass to rerun.
+            if (foundParent != null && !foundParent.IsExpanded && mCurrentValidateArgs != null) {
                 foundParent.IsExpanded = true;
                 PerformDelayedValidation(mCurrentValidateArgs);
 
             } else {
+                if (foundParent != null)
+                    foundParent.IsExpanded = true;
                 uiControl.BringIntoView();
                 // Layout is forced so the control has its final position before the failure
                 // tooltip is placed against it.

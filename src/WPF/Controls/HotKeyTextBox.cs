@@ -166,7 +166,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
                 }
                 else if (mods[i].Trim() != "None") 
                 {
-                    sb.Append(mods[i] + " + ");
+                    sb.Append(mods[i].Trim() + " + ");
                 }
             }
 
@@ -217,7 +217,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
                 }
                 else if (mods[i].Trim() != "None")
                 {
-                    sb.Append(mods[i] + " + ");
+                    sb.Append(mods[i].Trim() + " + ");
                 }
             }
 

@@ -18,7 +18,13 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         EventManager.RegisterRoutedEvent("PasswordChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<string>), typeof(PasswordBox));
 
         /// <summary>
-        /// No dependency property in this class registers this callback, so nothing here calls it.
+        /// Holds the password last seen in the inner box; its change raises PasswordChanged.
+        /// </summary>
+        private static readonly DependencyProperty PasswordProperty = DependencyProperty.Register("Password", typeof(string), typeof(PasswordBox), new FrameworkPropertyMetadata(string.Empty, OnPasswordChanged));
+
+        /// <summary>
+        /// PasswordProperty registers this callback. The inner box's PasswordChanged sets that
+        /// property, so typing and setting Password both come through here.
         /// </summary>
         private static void OnPasswordChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
@@ -51,6 +57,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
 
             pwBox.PasswordChanged += (s, e) =>
             {
+                this.SetValue(PasswordProperty, pwBox.Password);
                 this.ClearValidationError();
             };
         }

@@ -17,7 +17,7 @@ namespace AutoMate.Triggers.UI.WPF.Converters {
                 if (!string.IsNullOrWhiteSpace(source)) {
                     // The string must be complete XAML with namespaces that parses to a Brush;
                     // anything else leaves the fallback in place.
-                    brush = XamlReader.Parse(source) as Brush;
+                    brush = XamlReader.Parse(source) as Brush ?? Brushes.Transparent;
                 }
             }
             catch { }
