@@ -53,9 +53,9 @@ namespace AutoMate.Triggers.UI.WPF {
         public event ToggleEditorVisibilityHandler ToggleEditorVisibility = (a, e) => { };
 
         /// <summary>
-        /// Provides a mechanism to reset the failedValidation field when the UI is modified after a failed validation.
+        /// Holds each control that failed plain validation, so its own reset is animated when the UI is modified.
         /// </summary>
-        private bool failedValidation = false;
+        private readonly HashSet<Control> failedValidation = new HashSet<Control>();
         /// <summary>
         /// Holds the args only while TriggerValidating runs, so Validate can hand them to a delayed
         /// rerun; outside that window it is null.
@@ -237,9 +237,8 @@ namespace AutoMate.Triggers.UI.WPF {
             //	to indicate the problem area.
             var toolTip = (System.Windows.Controls.ToolTip)control.ToolTip;
             if (toolTip != null) {
-                // The fade-out runs only when a failure was shown since the last clear; otherwise
-                // the flag is simply reset.
-                if (failedValidation) {
+                // The fade-out runs only when this control showed a failure since its last clear.
+                if (failedValidation.Contains(control)) {
                     toolTip.BeginAnimation(UserControl.OpacityProperty, this.GetFadeOutAnimation(1000));
                     ColorAnimation newAnimation = new ColorAnimation();
                     newAnimation.From = Colors.Red;
@@ -249,9 +248,7 @@ namespace AutoMate.Triggers.UI.WPF {
                     // such as the one ValidatePlain sets.
                     control.BorderBrush.BeginAnimation(SolidColorBrush.ColorProperty, newAnimation);
                 }
-                // This flag is shared by every control in the editor, so clearing one control
-                // resets it for all of them.
-                failedValidation = false;
+                failedValidation.Remove(control);
             }
         }
         #endregion
@@ -293,8 +290,8 @@ namespace AutoMate.Triggers.UI.WPF {
             // The fade-in runs over 1000 ms from opacity 0 to 1.
             toolTip.BeginAnimation(UserControl.OpacityProperty, this.GetFadeInAnimation(1000));
 
-            //	Set the flag so we can uniquely animate the reset of the UI when the user fixes the problem.
-            failedValidation = true;
+            //	Record the control so we can uniquely animate the reset of its UI when the user fixes the problem.
+            failedValidation.Add(control);
 
             control.BringIntoView();
             control.Focus();

@@ -33,7 +33,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
             set => SetValue(TriggerEveryNthVisibilityProperty, value);
         }
 
-        public static readonly DependencyProperty HostSuiteProperty = DependencyProperty.Register("HostSuite", typeof(HostSuite), typeof(BehaviorControl), new FrameworkPropertyMetadata(HostSuite.AutoMate, FrameworkPropertyMetadataOptions.None));
+        public static readonly DependencyProperty HostSuiteProperty = DependencyProperty.Register("HostApplication", typeof(HostSuite), typeof(BehaviorControl), new FrameworkPropertyMetadata(HostSuite.AutoMate, FrameworkPropertyMetadataOptions.None));
         public HostSuite HostApplication
         {
             get => (HostSuite)GetValue(HostSuiteProperty);

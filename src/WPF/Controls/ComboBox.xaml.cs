@@ -166,7 +166,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
 
         public void SelectAll()
         {
-            if (IsEditable) this.SelectedText = Text;
+            if (IsEditable) ((System.Windows.Controls.TextBox)cmbBox.Template.FindName("PART_EditableTextBox", cmbBox)).SelectAll();
         }
 
         public event RoutedEventHandler DropDownOpened
@@ -190,6 +190,11 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         }
 
         /// <summary>
+        /// Counts FailValidation calls, so only the latest call's timer hides the tooltip.
+        /// </summary>
+        private int failValidationCount;
+
+        /// <summary>
         /// Shows the red border and an error tooltip below the box. The tooltip is hidden again
         /// after four seconds; the border stays until focus leaves or the selection changes.
         /// </summary>
@@ -197,14 +202,15 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         {
             this.Focus();
             bdValidationBorder.Style = (Style)this.FindResource("BorderFailedValidation");
+            int call = ++failValidationCount;
 
             // The delay runs on its own thread and touches the tooltip only through the
             // Dispatcher, because WPF elements may only be changed on the thread that owns them.
-            // Each call starts a new thread.
+            // Each call starts a new thread, but only the latest call's hide takes effect.
             Thread errorThread = new Thread(() =>
             {
                 Thread.Sleep(TimeSpan.FromSeconds(4));
-                try { this.Dispatcher.BeginInvoke((Action)(() => { ttErrorMessage.Visibility = Visibility.Collapsed; }), null); } catch { }
+                try { this.Dispatcher.BeginInvoke((Action)(() => { if (call == failValidationCount) ttErrorMessage.Visibility = Visibility.Collapsed; }), null); } catch { }
             });
 
             errorThread.Start();

@@ -18,7 +18,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
 
         public string Text
         {
-            get { return this.GetValue(TextProperty).ToString(); }
+            get { return (string)this.GetValue(TextProperty); }
             set { this.SetValue(TextProperty, value); }
         }
 

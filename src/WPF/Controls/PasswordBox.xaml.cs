@@ -100,15 +100,21 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         }
 
         /// <summary>
+        /// Counts FailValidation calls, so only the latest call's timer hides the tooltip.
+        /// </summary>
+        private int failValidationCount;
+
+        /// <summary>
         /// Shows a red border and the message tooltip, then hides the tooltip after about four
         /// seconds. The red border stays until the field loses focus or its content changes.
         /// </summary>
         public void FailValidation(string message)
         {
             this.bdValidationBorder.Style = (Style)this.FindResource("BorderFailedValidation");
+            int call = ++this.failValidationCount;
 
             // A separate thread sleeps, so the UI thread is not blocked during the delay. Each
-            // call starts its own thread, so several quick failures each schedule a hide.
+            // call starts its own thread, but only the latest call's hide takes effect.
             Thread errorThread = new Thread(() =>
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(4.0));
@@ -119,7 +125,8 @@ namespace AutoMate.Triggers.UI.WPF.Controls
                         // the dispatcher.
                         this.Dispatcher.BeginInvoke((Action)(() => 
                             {
-                                this.ttErrorMessage.Visibility = System.Windows.Visibility.Collapsed;
+                                if (call == this.failValidationCount)
+                                    this.ttErrorMessage.Visibility = System.Windows.Visibility.Collapsed;
                             }));
                     }
                     catch

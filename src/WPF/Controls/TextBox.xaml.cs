@@ -352,14 +352,21 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         }
 
         /// <summary>
+        /// Counts FailValidation calls, so only the latest call's timer hides the tooltip.
+        /// </summary>
+        private int failValidationCount;
+
+        /// <summary>
         /// Works the same as in PasswordBox. The tooltip hides after about four seconds, and the
         /// border resets on focus loss or a text change.
         /// </summary>
         public void FailValidation(string message)
         {
             this.bdValidationBorder.Style = (Style)this.FindResource("BorderFailedValidation");
+            int call = ++this.failValidationCount;
 
             // The delay runs off the UI thread, and the hide is sent back through the dispatcher.
+            // Only the latest call's hide takes effect.
             Thread errorThread = new Thread(new ThreadStart(() =>
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(4.0));
@@ -368,7 +375,8 @@ namespace AutoMate.Triggers.UI.WPF.Controls
                     {
                         this.Dispatcher.BeginInvoke((Action)(() =>
                             {
-                                this.ttErrorMessage.Visibility = System.Windows.Visibility.Collapsed;
+                                if (call == this.failValidationCount)
+                                    this.ttErrorMessage.Visibility = System.Windows.Visibility.Collapsed;
                             }));
                     }
                     catch

@@ -20,6 +20,7 @@ namespace AutoMate.Triggers.UI.WPF.Converters {
             Bitmap bitmap = icon.ToBitmap();
             MemoryStream ms = new MemoryStream();
             bitmap.Save(ms, ImageFormat.Png);
+            bitmap.Dispose();
             // The stream is rewound so the decoder reads it from the start.
             ms.Seek(0, SeekOrigin.Begin);
             // With the default cache option the decoder reads lazily from the stream, so the
