@@ -69,31 +69,31 @@ namespace AutoMate.Triggers.UI.WPF.Converters {
         private void InitializeDisplayNames() {
             // Creates a Dictionary<Type, string> at run time, keyed by the enum's own type, so the
             // keys compare as enum values.
-            Type keyValType = typeof(Dictionary<,>).GetGenericTypeDefinition().MakeGenericType(new Type[] { Type, typeof(string) });
-            mDisplayValues = (IDictionary)Activator.CreateInstance(keyValType);
+            Type displayValuesType = typeof(Dictionary<,>).MakeGenericType(new Type[] { Type, typeof(string) });
+            mDisplayValues = (IDictionary)Activator.CreateInstance(displayValuesType);
 
-            mReverseValues = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).GetGenericTypeDefinition().MakeGenericType(new Type[] { typeof(string), Type }));
+            mReverseValues = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(new Type[] { typeof(string), Type }));
 
             // Public static fields of an enum are exactly its members, listed in declaration
             // order.
-            FieldInfo[] teType = Type.GetFields(BindingFlags.Public | BindingFlags.Static);
-            foreach (var fiInfo in teType) {
-                var meats = (EnumMarkupAttribute[])fiInfo.GetCustomAttributes(typeof(EnumMarkupAttribute), false);
-                EnumMarkupAttribute meat = null;
-                if (meats != null && meats.Length != 0)
-                    meat = meats[0];
+            FieldInfo[] fields = Type.GetFields(BindingFlags.Public | BindingFlags.Static);
+            foreach (var field in fields) {
+                var markups = (EnumMarkupAttribute[])field.GetCustomAttributes(typeof(EnumMarkupAttribute), false);
+                EnumMarkupAttribute markup = null;
+                if (markups != null && markups.Length != 0)
+                    markup = markups[0];
 
                 // if we've marked this display to be hidden from lists, just skip it!
-                if (meat != null && meat.HideFromLists) {
+                if (markup != null && markup.HideFromLists) {
                     // Hidden members appear in neither map, so both Convert and ConvertBack fail
                     // for them.
                     continue;
                 }
 
                 //  If we've got markup info, pull it here.
-                string label = meat != null ? EnumMarkupAttribute.GetLabel(fiInfo, meat) : null;
+                string label = markup != null ? EnumMarkupAttribute.GetLabel(field, markup) : null;
 
-                object enumVal = fiInfo.GetValue(null);
+                object enumVal = field.GetValue(null);
 
                 //  If we didn't find a label, fall back to the enum value's name.
                 if (label == null)
