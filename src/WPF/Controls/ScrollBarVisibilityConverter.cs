@@ -15,7 +15,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null) return ScrollBarVisibility.Hidden;
-            else return ((bool)value) == true ? ScrollBarVisibility.Auto : ScrollBarVisibility.Hidden;
+            else return (bool)value ? ScrollBarVisibility.Auto : ScrollBarVisibility.Hidden;
         }
 
         /// <summary>
@@ -24,11 +24,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null) return false;
-            else
-            {
-                var scrollBarVisibility = (ScrollBarVisibility)value;
-                return scrollBarVisibility == ScrollBarVisibility.Auto ? true : false;
-            }
+            else return (ScrollBarVisibility)value == ScrollBarVisibility.Auto;
         }
     }
 }

@@ -25,9 +25,9 @@ namespace AutoMate.Triggers.UI.WPF.Converters {
             ms.Seek(0, SeekOrigin.Begin);
             // With the default cache option the decoder reads lazily from the stream, so the
             // stream is left open rather than disposed.
-            var myBitmapDecoder = new PngBitmapDecoder(ms, BitmapCreateOptions.None, BitmapCacheOption.Default);
+            var decoder = new PngBitmapDecoder(ms, BitmapCreateOptions.None, BitmapCacheOption.Default);
             // Returns null if the decoder finds no frames; otherwise the first frame is the image.
-            return myBitmapDecoder.Frames.Count > 0 ? myBitmapDecoder.Frames[0] : null;
+            return decoder.Frames.Count > 0 ? decoder.Frames[0] : null;
         }
 
         #region Convert(value, targetType, parameter, culture)...
