@@ -35,8 +35,8 @@ namespace AutoMate.Triggers.UI.WPF {
         internal void AttachEditor(ITriggerEditor editor) {
             var wpfEditor = (TriggerEditor)editor;
             this.TriggerEditor = editor;
-            wpfEditor.UIError += this.TriggerEditPane_UIError;
-            wpfEditor.ToggleEditorVisibility += wpfEditor_ToggleEditorVisibility;
+            wpfEditor.UIError += this.TriggerEditor_UIError;
+            wpfEditor.ToggleEditorVisibility += TriggerEditor_ToggleEditorVisibility;
         }
 
         /// <summary>
@@ -45,16 +45,16 @@ namespace AutoMate.Triggers.UI.WPF {
         /// </summary>
         internal void DetachEditor(ITriggerEditor editor) {
             var wpfEditor = (TriggerEditor)editor;
-            wpfEditor.UIError -= this.TriggerEditPane_UIError;
-            wpfEditor.ToggleEditorVisibility -= this.wpfEditor_ToggleEditorVisibility;
+            wpfEditor.UIError -= this.TriggerEditor_UIError;
+            wpfEditor.ToggleEditorVisibility -= this.TriggerEditor_ToggleEditorVisibility;
             this.TriggerEditor = null;
         }
 
-        private void wpfEditor_ToggleEditorVisibility(object sender, ToggleEditorVisibilityEventArgs args) {
+        private void TriggerEditor_ToggleEditorVisibility(object sender, ToggleEditorVisibilityEventArgs args) {
             this.ToggleEditorVisibility(this, args);
         }
 
-        private void TriggerEditPane_UIError(object sender, TriggerUIErrorEventArgs args) {
+        private void TriggerEditor_UIError(object sender, TriggerUIErrorEventArgs args) {
             // The original sender is passed on, so listeners see the editor rather than the pane.
             this.UIError(sender, args);
         }
@@ -109,7 +109,7 @@ namespace AutoMate.Triggers.UI.WPF {
         public IBinder GetBinder() {
             IBinder binder = null;
             if (this.TriggerEditor != null) {
-                // UILibrary must already be set whenever an editor is attached; CreatePane does
+                // UILibrary must already be set whenever an editor is attached; CreateEditPane does
                 // this. The binder is returned even when validation fails, in which case it keeps
                 // the values it was created with.
                 binder = this.UILibrary.CreateBinder(this.Trigger);

@@ -53,13 +53,13 @@ namespace AutoMate.Triggers.UI.WPF.Controls
         /// </summary>
         private void BehaviorControl_Loaded(object sender, RoutedEventArgs e)
         {
-            TriggerEditPane parentWindow = null;
+            TriggerEditPane parentPane = null;
             var parent = System.Windows.Media.VisualTreeHelper.GetParent(this);
             while (parent != null)
             {
                 if (parent is TriggerEditPane)
                 {
-                    parentWindow = (TriggerEditPane)parent;
+                    parentPane = (TriggerEditPane)parent;
                     break;
                 }
                 parent = System.Windows.Media.VisualTreeHelper.GetParent(parent);
@@ -68,10 +68,10 @@ namespace AutoMate.Triggers.UI.WPF.Controls
             // The AutoMate suite shows only the trigger grid, BrowserMate shows only the condition
             // grid, and any other suite hides both. With no pane or no UILibrary, both grids keep
             // their default visibility.
-            if (parentWindow != null && parentWindow.UILibrary != null)
+            if (parentPane != null && parentPane.UILibrary != null)
             {
-                spTrigger.Visibility = parentWindow.UILibrary.Suite == HostSuite.AutoMate ? Visibility.Visible : Visibility.Collapsed;
-                spCondition.Visibility = parentWindow.UILibrary.Suite == HostSuite.BrowserMate ? Visibility.Visible : Visibility.Collapsed;
+                spTrigger.Visibility = parentPane.UILibrary.Suite == HostSuite.AutoMate ? Visibility.Visible : Visibility.Collapsed;
+                spCondition.Visibility = parentPane.UILibrary.Suite == HostSuite.BrowserMate ? Visibility.Visible : Visibility.Collapsed;
             }
         }
     }
