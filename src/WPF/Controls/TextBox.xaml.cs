@@ -367,7 +367,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
 
             // The delay runs off the UI thread, and the hide is sent back through the dispatcher.
             // Only the latest call's hide takes effect.
-            Thread errorThread = new Thread(new ThreadStart(() =>
+            Thread errorThread = new Thread(() =>
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(4.0));
 
@@ -383,7 +383,7 @@ namespace AutoMate.Triggers.UI.WPF.Controls
                     {
                         //Could not invoke, probably Disposed
                     }
-                }));
+                });
 
             errorThread.Start();
 
